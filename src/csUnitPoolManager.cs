@@ -41,7 +41,9 @@ public class csUnitPoolManager : MonoBehaviour
 
     public GameObject PopUnit(int unitIndexInThisGame)
     {
-        return null;
+        GameObject unit = m_pool[unitIndexInThisGame].Pop();
+        unit.SetActive(true);
+        return unit;
     }
 
 }

@@ -1,0 +1,5 @@
+public struct _unitData {
+	public int unitIndex;
+	public int curLv;
+	public int isLock;
+}

@@ -1,0 +1,5 @@
+public class csEnumList {
+	public enum ESoundEffect {
+		COIN_TOUCH
+	}
+}
