@@ -245,11 +245,11 @@ public static class Scenes
 			center.tag = side + "CommandCenter";
 			center.transform.position = new Vector3(0f, 0f, side == "Player" ? -14f : 14f);
 		}
-		// The ground: a sphere so large that its top is the plane y = 0.
+		// The ground: a sphere so large that its top is the plane y = 0 across the field.
 		GameObject ground = Obj("Ground", null, true, typeof(SphereCollider));
 		ground.tag = "MapObject";
-		ground.transform.position = new Vector3(0f, -1000f, 0f);
-		ground.GetComponent<SphereCollider>().radius = 1000f;
+		ground.transform.position = new Vector3(0f, -100000f, 0f);
+		ground.GetComponent<SphereCollider>().radius = 100000f;
 
 		EZ_PoolManager pool = Add<EZ_PoolManager>("EZ_PoolManager");
 		foreach (string placeholder in new[] { "EnemyDamageNumber", "PlayerDamageNumber", "HitEffect" })

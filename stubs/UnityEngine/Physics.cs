@@ -97,6 +97,11 @@ namespace UnityEngine
 			return Colliders().FindAll(c => Vector3.Distance(c.transform.position, position) <= c.worldRadius + radius).ToArray();
 		}
 
+		static bool Touching(Collider a, Collider b)
+		{
+			return a && b && a.enabled && b.enabled && (a.isTrigger || b.isTrigger);
+		}
+
 		internal static void Reset() { s_touching.Clear(); }
 
 		internal static void Step(float dt)
@@ -135,10 +140,11 @@ namespace UnityEngine
 						if (!s_touching.Contains((cols[i], cols[j]))) entered.Add((cols[i], cols[j]));
 					}
 			s_touching = now;
+			// A contact that an earlier one of this step switched off (a landed or spent shot) is dropped.
 			foreach ((Collider a, Collider b) in entered)
 			{
-				if (a && b) a.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
-				if (a && b) b.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+				if (Touching(a, b)) a.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+				if (Touching(a, b)) b.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
