@@ -139,15 +139,18 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void AProductThatATestMarksBoughtIsUnlockedAndSoldOut()
 	{
-		UnityPurchasing.MarkBoughtForTest("unit_package_2");
 		Load("Title");
 		Do("click OnShopYes", "wait 1.5", "click m_tab2", "wait 1");
+		Assert.Equal("BUY  0.99$", TextOf("m_btnBuy"));
+		UnityPurchasing.MarkBoughtForTest("unit_package_2");
+		Do("click m_btnBuy");
 		Assert.Equal("Sold out", TextOf("m_btnBuy"));
+		Assert.False(Find("m_btnBuy").GetComponent<Button>().interactable);
+		Assert.Equal(0, Units.GetUnitData(45).isLock);
 		Do("click OnBackBtn", "wait 1");
 		OpenReady(1);
-		Assert.Equal(0, Units.GetUnitData(43).isLock);
 		Assert.Equal(1, Units.GetUnitData(40).isLock);
-		Assert.False(Active("LockText@21"));
+		Assert.False(Find("Button_Character(Clone)@24").GetComponent<csButtonSelectCharacter>().m_lock.activeSelf);
 	}
 
 	[Fact]
