@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_down == key; }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{

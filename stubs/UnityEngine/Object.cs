@@ -124,12 +124,6 @@ namespace UnityEngine
 				if (c is T t) return t;
 			return default(T);
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_components)
-				if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T GetComponentInChildren<T>()
 		{
 			T[] all = GetComponentsInChildren<T>();
