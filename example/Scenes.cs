@@ -100,7 +100,7 @@ public static class Scenes
 		title.m_quitPanel = Obj("m_quitPanel", null, false);
 		Btn("OnQuitYes", title.m_quitPanel, title.OnQuitYes, "QUIT");
 		title.m_talreniaADPanel = Obj("m_talreniaADPanel");
-		Btn("OnGotoTalreniaAD", title.m_talreniaADPanel, () => title.OnGotoTalreniaAD("com.example.talrenia"), "GO");
+		Btn("OnGotoTalreniaAD", title.m_talreniaADPanel, () => title.OnGotoTalreniaAD("com.example.ads"), "GO");
 		title.m_sndMgr = Obj("m_sndMgr", null, true, typeof(AudioSource), typeof(SndManager));
 
 		title.m_panel = Obj("m_panel", null, false);
