@@ -27,8 +27,8 @@ public static class Scenes
 		UnityHost.RegisterAsset("Prefabs/UI/PrepareScene_ClassIcon", () => Obj("PrepareScene_ClassIcon", null, true, typeof(Renderer)));
 		foreach (string m in new[] { "1hand", "2hand", "bow", "dual", "punch", "spear", "ss" })
 			UnityHost.RegisterAsset("Materials/" + m, () => new Material { name = m });
-		UnityHost.RegisterAsset("Prefabs/Shot/Arrow", () => Shot("Arrow", false));
-		UnityHost.RegisterAsset("Prefabs/Shot/PenetrationShot", () => Shot("PenetrationShot", true));
+		UnityHost.RegisterAsset("Prefabs/Shot/Arrow", () => Shot<csShotBase>("Arrow").gameObject);
+		UnityHost.RegisterAsset("Prefabs/Shot/PenetrationShot", PenetrationShot);
 		UnityHost.RegisterAsset("Prefabs/Shot/BombArrow", BombArrow);
 		tbUnitTable units = new tbUnitTable();
 		units.Load(Resources.Load<TextAsset>("Tables/UnitTable"));
@@ -291,27 +291,30 @@ public static class Scenes
 		return root;
 	}
 
-	static GameObject Shot(string name, bool pierce)
+	static T Shot<T>(string name) where T : csShotBase
 	{
 		GameObject shot = Obj(name, null, true, typeof(Rigidbody), typeof(SphereCollider));
 		shot.GetComponent<SphereCollider>().isTrigger = true;
 		shot.GetComponent<SphereCollider>().radius = 0.1f;
-		shot.AddComponent<csShotBase>().관통샷 = pierce;
-		return shot;
+		return shot.AddComponent<T>();
+	}
+
+	static GameObject PenetrationShot()
+	{
+		csShotBase shot = Shot<csShotBase>("PenetrationShot");
+		shot.관통샷 = true;
+		return shot.gameObject;
 	}
 
 	static GameObject BombArrow()
 	{
-		GameObject shot = Obj("BombArrow", null, true, typeof(Rigidbody), typeof(SphereCollider));
+		csShot_BombArrow bomb = Shot<csShot_BombArrow>("BombArrow");
 		// Heavy enough that the launch force of csCharacterAI lands it about its unit's range away.
-		shot.GetComponent<Rigidbody>().mass = 6.5f;
-		shot.GetComponent<SphereCollider>().isTrigger = true;
-		shot.GetComponent<SphereCollider>().radius = 0.1f;
-		csShot_BombArrow bomb = shot.AddComponent<csShot_BombArrow>();
-		bomb.몸체 = Obj("몸체", shot);
-		bomb.m_bomber = Obj("m_bomber", shot, false);
+		bomb.GetComponent<Rigidbody>().mass = 6.5f;
+		bomb.몸체 = Obj("몸체", bomb.gameObject);
+		bomb.m_bomber = Obj("m_bomber", bomb.gameObject, false);
 		bomb.폭발범위 = 3f;
-		return shot;
+		return bomb.gameObject;
 	}
 
 	/// <summary>Every unit of the unit table: body trigger, LOD children, shot dummy, ragdoll and renderer.</summary>
