@@ -85,7 +85,6 @@ public static class Scenes
 	static void TitleScene()
 	{
 		SceneChanger();
-		Txt("Text_Gold", null, "0");
 		GameObject iap = Obj("IAP_Manager");
 		iap.tag = "IAPManager";
 		iap.AddComponent<IAPMgr_Title>();
@@ -236,7 +235,6 @@ public static class Scenes
 	static void BattleScene()
 	{
 		SceneChanger();
-		Txt("Text_Gold", null, "0");
 		GameObject light = Obj("MainLight", null, true, typeof(Light));
 		light.tag = "MainLight";
 		foreach (string side in new[] { "Player", "Enemy" })
