@@ -49,7 +49,6 @@ public class csBattleManager : MonoBehaviour {
 
 		if(csSingleton<PlayManager>.instance.m_enemyUnits.Count == 0) {
 			csSingleton<PlayManager>.instance.UpdateStageClear(csSingleton<PlayManager>.instance.m_selectedStageIndex);
-			csSingleton<PlayManager>.instance.SaveGameData_Local("all");
 		}
 
 		csSingleton<PlayManager>.instance.m_titleSceneStep = 1;
