@@ -60,11 +60,11 @@ public class csCharacterStat : MonoBehaviour {
         unitName = unitName.Replace("Advanced", string.Empty);
         unitName = unitName + "LOD3";
 
-        atk_coolTime = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).atkCooltime);
+        atk_coolTime = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).atkCooltime, System.Globalization.CultureInfo.InvariantCulture);
         // The unit starts half cooled down.
         cur_coolTime = atk_coolTime * 0.5f; //시작을 하는 순간 쿨타임을 세팅. 
-        range = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).range);//사정거리
-        spd = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).spd);//1초당 이동거리
+        range = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).range, System.Globalization.CultureInfo.InvariantCulture);//사정거리
+        spd = float.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).spd, System.Globalization.CultureInfo.InvariantCulture);//1초당 이동거리
         unitType = csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).type;
         maxHP = int.Parse(csSingleton<TableManager>.instance.m_unitTable.Find_prefabName(unitData.prefabName).minHp);
 

@@ -18,9 +18,8 @@ public class csShot_BombArrow : csShotBase
         if (c.CompareTag("MapObject") ||
             (c.CompareTag(enemyTag) && c.isTrigger))
         {
-            // Turning off trigger mode keeps this arrow from exploding again on later trigger
-            // contacts.
-            m_collider.isTrigger = false;
+            // Switching off the collider keeps this arrow from exploding again on later contacts.
+            m_collider.enabled = false;
 
             if (m_bomber != null)
             {

@@ -26,14 +26,15 @@ public class csSingleton<T> : MonoBehaviour where T : MonoBehaviour {
     /// loads.
     /// </summary>
     protected virtual void Awake() {
-        _instance = this as T;
-        if (_instance != FindObjectOfType( typeof(T) ) as T) {
+        if (_instance && _instance != this) {
             Debug.LogWarning( name + " is same singleton. Destroy this" );
             Destroy( gameObject );
+            return;
         }
+        _instance = this as T;
         DontDestroyOnLoad( this );
     }
     protected virtual void OnDestroy() {
-        _instance = null;
+        if (_instance == this) _instance = null;
     }
 }

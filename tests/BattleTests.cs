@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -52,6 +53,8 @@ public class BattleTests : GameTest
 	[Fact]
 	public void SetUnitStatScalesWithTheLevelAndTheBossMultipliesAfterIt()
 	{
+		// The table's dot decimals hold on a device whose locale writes a decimal comma.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Load("Title");
 		Units.m_haveUnitIndex[0].curLv = 5;
 		StartBattle(5, 20, 21, 22);
@@ -67,6 +70,7 @@ public class BattleTests : GameTest
 		Assert.Equal(0.5f, Enemy(2).spd, 3);
 		Assert.Equal(3f, Enemy(2).range);
 		Assert.Equal(30f, Enemy(2).GetComponent<csCharacterAI>().m_corePart.mass);
+		Assert.Equal(1.1f, Player(1).atk_coolTime);
 	}
 
 	[Fact]
@@ -132,6 +136,11 @@ public class BattleTests : GameTest
 		Assert.Equal(hpFar, far.curHP);
 		Assert.True(bomb.GetComponent<csShot_BombArrow>().m_bomber.activeSelf);
 		Assert.False(bomb.GetComponent<csShot_BombArrow>().몸체.activeSelf);
+		// The spent arrow flies on into another enemy without a second blast.
+		far.transform.position = bomb.transform.position;
+		UnityHost.Step();
+		Assert.Equal(hpFar, far.curHP);
+		Assert.Equal(hpNear - 50, near.curHP);
 	}
 
 	[Fact]

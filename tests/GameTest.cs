@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,6 +13,7 @@ public abstract class GameTest : IDisposable
 {
 	readonly TextWriter m_console = Console.Out;
 	protected readonly StringWriter m_log = new StringWriter();
+	readonly CultureInfo m_culture = CultureInfo.CurrentCulture;
 
 	protected GameTest()
 	{
@@ -25,6 +27,7 @@ public abstract class GameTest : IDisposable
 	{
 		UnityHost.Reset();
 		Console.SetOut(m_console);
+		CultureInfo.CurrentCulture = m_culture;
 	}
 
 	protected static void Load(string scene)

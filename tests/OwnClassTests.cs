@@ -98,5 +98,12 @@ public class OwnClassTests : GameTest
 		Assert.False(iap.CheckReceipt(2));
 		Assert.Equal(0, Units.GetUnitData(42).isLock);
 		Assert.Equal(1, Units.GetUnitData(43).isLock);
+
+		// Back on the title, the scene's second store gives way to the one that holds the purchase.
+		UnityHost.LoadScene("Title");
+		Assert.True(csSingleton<IAPMgr_Title>.instance.CheckReceipt(1));
+		Do("wait 1");
+		Load("Title");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<IAPMgr_Title>());
 	}
 }
