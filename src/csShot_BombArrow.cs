@@ -28,15 +28,15 @@ public class csShot_BombArrow : csShotBase
             몸체.SetActive(false);
             // Random.Range over ints excludes the upper bound, so this picks sound 32, 33 or 34.
             csSingleton<SndManager>.instance.PlaySoundEffect(Random.Range(32, 35));
-            Collider[] decters = Physics.OverlapSphere(transform.position, 폭발범위);
-            for (int i = 0; i < decters.Length; i++)
+            Collider[] colliders = Physics.OverlapSphere(transform.position, 폭발범위);
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (decters[i].CompareTag(enemyTag) && decters[i].isTrigger)
+                if (colliders[i].CompareTag(enemyTag) && colliders[i].isTrigger)
                 {
                     // The push direction runs from the blast centre out to each target.
-                    decters[i].GetComponent<csCharacterAI>().GetDamage(
+                    colliders[i].GetComponent<csCharacterAI>().GetDamage(
                     m_dmg,
-                    decters[i].transform.position - m_tran.position,
+                    colliders[i].transform.position - m_tran.position,
                     DamageType.punch);
                 }
             }
