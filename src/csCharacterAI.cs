@@ -224,11 +224,11 @@ public class csCharacterAI : MonoBehaviour
 			m_arrowStartPos = m_corePart.transform;
 		}
 
-		GameObject mObj = Instantiate(Resources.Load("Prefabs/Shot/" + m_stat.shotPrefab) as GameObject, m_arrowStartPos.position, m_tran.rotation);
+		GameObject shot = Instantiate(Resources.Load("Prefabs/Shot/" + m_stat.shotPrefab) as GameObject, m_arrowStartPos.position, m_tran.rotation);
 		if ( m_stat.isBoss )
 		{
-			mObj.transform.localScale = new Vector3(2.5f, 2.5f, 2.5f);
-			mObj.GetComponent<Rigidbody>().mass = 3.5f;
+			shot.transform.localScale = new Vector3(2.5f, 2.5f, 2.5f);
+			shot.GetComponent<Rigidbody>().mass = 3.5f;
 		}
 
 		// Bomb arrows are pushed forward and up so they arc; force grows with range, e.g. range 5
@@ -236,15 +236,15 @@ public class csCharacterAI : MonoBehaviour
 		if ( m_stat.shotPrefab == "BombArrow" )
 		{
 			if ( m_stat.isBoss )
-				mObj.GetComponent<Rigidbody>().AddForce((mObj.transform.forward + Vector3.up) * (65 * m_stat.range + 400));
+				shot.GetComponent<Rigidbody>().AddForce((shot.transform.forward + Vector3.up) * (65 * m_stat.range + 400));
 			else
-				mObj.GetComponent<Rigidbody>().AddForce((mObj.transform.forward + Vector3.up) * (200 * m_stat.range + 600));
+				shot.GetComponent<Rigidbody>().AddForce((shot.transform.forward + Vector3.up) * (200 * m_stat.range + 600));
 		}
 		else
-			mObj.GetComponent<Rigidbody>().AddForce(mObj.transform.forward * (100 * m_stat.range + 400));
+			shot.GetComponent<Rigidbody>().AddForce(shot.transform.forward * (100 * m_stat.range + 400));
 		
 
-		mObj.GetComponent<csShotBase>().ShotStart(m_stat.dmg, m_isPlayer);
+		shot.GetComponent<csShotBase>().ShotStart(m_stat.dmg, m_isPlayer);
 
 		AttackDone();
 	}
@@ -416,9 +416,8 @@ public class csCharacterAI : MonoBehaviour
 	void AddForceBaby()
 	{
 		GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-		float f = 1;
 
-		m_corePart.AddForce((m_attackedDirection + Vector3.up) * (Random.Range(csSingleton<PlayManager>.instance.디버그_사망시랙돌날아가는최소값, csSingleton<PlayManager>.instance.디버그_사망시랙돌날아가는최대값) * f));
+		m_corePart.AddForce((m_attackedDirection + Vector3.up) * Random.Range(csSingleton<PlayManager>.instance.디버그_사망시랙돌날아가는최소값, csSingleton<PlayManager>.instance.디버그_사망시랙돌날아가는최대값));
 
 		this.enabled = false;
 
