@@ -170,13 +170,13 @@ public class csPrepareStart : MonoBehaviour {
 				m_womanPos [i].SetCharacter (index);
 
 				// 시작 버튼 핸들링
-				int inPageNum = 0;
+				int filledSlotCount = 0;
 				for (int ind = 0; ind < m_womanPos.Length; ind++) {
 					if (m_womanPos [ind].HasCharacter ()) {
-						inPageNum++;
+						filledSlotCount++;
 					}
 				}
-				if (inPageNum == 3) {
+				if (filledSlotCount == 3) {
 					m_startBtn.interactable = true;
 				}
 	
